@@ -97,7 +97,8 @@ namespace Zalvotia.Ics.Face.Norvetix
                 .ForMember(dest => dest.CustSex, options => options.Ignore())
                 .ForMember(dest => dest.Ver, options => options.Ignore())
                 .ForMember(dest => dest.CardNo, options => options.Ignore())
-                .ForSourceMember(src => src.AsyncId, f => f.DoNotValidate());
+                .ForSourceMember(src => src.AsyncId, f => f.DoNotValidate())
+                .ForSourceMember(src => src.Status, f => f.DoNotValidate());
             #endregion NorvetixDevCust
             #endregion
 
@@ -128,11 +129,6 @@ namespace Zalvotia.Ics.Face.Norvetix
                 .ForSourceMember(src => src.FaceImageUrl, f => f.DoNotValidate());
 
             #endregion XzCam Custs
-
-            // This repeats the NorvetixDev to NorvetixDevDto map registered at the top of this
-            // profile. Keep both declarations the same, or remove this one together with any
-            // change to the first.
-            this.CreateMap<NorvetixDev, NorvetixDevDto>();
 
             #region XzCam Records
             // 数据库表 -> 资源数据

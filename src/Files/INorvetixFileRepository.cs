@@ -1,0 +1,8 @@
+using Volo.Abp.Domain.Repositories;
+
+namespace Zalvotia.Ics.Face.Norvetix.Files
+{
+    public interface INorvetixFileRepository : IRepository<NorvetixFile, long>
+    {
+    }
+}

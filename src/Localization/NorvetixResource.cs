@@ -1,0 +1,5 @@
+namespace Zalvotia.Ics.Face.Norvetix.Localization;
+
+public class NorvetixResource
+{
+}
