@@ -69,7 +69,11 @@ namespace Zalvotia.Ics.Face.Norvetix.LocalEventHandlers
                     request.AddParameter("FaceImageUrl", record.FaceImageUrl);
                     request.AddParameter("SrcFaceImageUrl", srcFaceImageUrl);
                     request.AddParameter("AsyncId", norvetixCust.AsyncId);
-                    await client.ExecuteAsync(request);
+                    var response = await client.ExecuteAsync(request);
+                    if (!response.IsSuccessful)
+                    {
+                        throw new Exception(response.ErrorMessage ?? response.StatusDescription);
+                    }
                     _logger.LogInformation("数据同步成功：" + norvetixDev.AsyncUrl);
                 }
             }
