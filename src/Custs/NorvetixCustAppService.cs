@@ -58,7 +58,7 @@ namespace Zalvotia.Ics.Face.Norvetix.Custs
                     // matched record keeps its existing face.
                     if (input.FaceId < 1)
                     {
-                        input.FaceId = (long)entity.FaceId;
+                        input.FaceId = entity.FaceId;
                     }
                     // Passing the create DTO into UpdateAsync relies on it mapping onto the entity
                     // like an update DTO.

@@ -24,8 +24,7 @@ namespace Zalvotia.Ics.Face.Norvetix.Devs
             }
             else
             {
-                var updateData = input;
-                return await base.UpdateAsync(ex.Id, updateData);
+                return await base.UpdateAsync(ex.Id, input);
             }
         }
     }

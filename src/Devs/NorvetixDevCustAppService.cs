@@ -59,7 +59,7 @@ namespace Zalvotia.Ics.Face.Norvetix.Devs
                         devCust.Status = input.Status;
                         devCust.CustId = cust.Id;
                         devCust.CustName = cust.CustName;
-                        devCust.FaceId = (long)cust.FaceId;
+                        devCust.FaceId = cust.FaceId;
                         devCust.LastUpdateTime = DateTime.Now;
                         devCust.CustSex = cust.CustSex;
                         devCust.CardNo = cust.CardNo;
@@ -74,11 +74,10 @@ namespace Zalvotia.Ics.Face.Norvetix.Devs
                         devCust.LastUpdateTime = DateTime.Now;
                         devCust.CustId = cust.Id;
                         devCust.CustName = cust.CustName;
-                        devCust.FaceId = (long)cust.FaceId;
+                        devCust.FaceId = cust.FaceId;
                         devCust.CustSex = cust.CustSex;
                         devCust.CardNo = cust.CardNo;
                         devCust.Ver++;
-                        devCust.CreateTime = devCust.CreateTime;
                         devCust = await _repository.UpdateAsync(devCust);
                     }
                     return await MapToGetListOutputDtoAsync(devCust);

@@ -52,7 +52,7 @@ namespace Zalvotia.Ics.Face.Norvetix.LocalEventHandlers
                 }
 
                 await _norvetixRecordRepository.UpdateAsync(record);
-                NorvetixDev? norvetixDev = await _norvetixDevRepository.GetAsync(record.DevSn);
+                NorvetixDev norvetixDev = await _norvetixDevRepository.GetAsync(record.DevSn);
                 if (!string.IsNullOrEmpty(norvetixDev.AsyncUrl))
                 {
                     RestClient client = new RestClient(norvetixDev.AsyncUrl);
