@@ -17,14 +17,14 @@ namespace Zalvotia.Ics.Face.Norvetix.Devs
 
         public override async Task<NorvetixDevDto> CreateAsync(CreateNorvetixDevDto input)
         {
-            var ex = await _repository.FindAsync(x => x.DevSn == input.DevSn);
-            if (ex == null)
+            var existing = await _repository.FindAsync(x => x.DevSn == input.DevSn);
+            if (existing == null)
             {
                 return await base.CreateAsync(input);
             }
             else
             {
-                return await base.UpdateAsync(ex.Id, input);
+                return await base.UpdateAsync(existing.Id, input);
             }
         }
     }

@@ -29,10 +29,10 @@ namespace Zalvotia.Ics.Face.Norvetix.Files
 
             if (!string.IsNullOrEmpty(input.ImageUrl))
             {
-                var has = await _repository.FindAsync(x => x.ImageUrl == input.ImageUrl);
-                if (has != null)
+                var existing = await _repository.FindAsync(x => x.ImageUrl == input.ImageUrl);
+                if (existing != null)
                 {
-                    return await GetAsync(has.Id);
+                    return await GetAsync(existing.Id);
                 }
 
                 return await base.CreateAsync(input);

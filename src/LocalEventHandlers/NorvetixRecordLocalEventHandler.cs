@@ -43,10 +43,10 @@ namespace Zalvotia.Ics.Face.Norvetix.LocalEventHandlers
                 NorvetixCust norvetixCust = await _norvetixCustRepository.GetAsync(custId);
                 if (norvetixCust.FaceId > 0)
                 {
-                    NorvetixFile crecordFile = await _norvetixFileRepository.GetAsync(norvetixCust.FaceId);
-                    if (!string.IsNullOrEmpty(crecordFile.ImageUrl))
+                    NorvetixFile faceFile = await _norvetixFileRepository.GetAsync(norvetixCust.FaceId);
+                    if (!string.IsNullOrEmpty(faceFile.ImageUrl))
                     {
-                        srcFaceImageUrl = crecordFile.ImageUrl;
+                        srcFaceImageUrl = faceFile.ImageUrl;
                         record.Back1 = srcFaceImageUrl;
                     }
                 }
